@@ -15,6 +15,48 @@ namespace EuroCodes
 	/// </summary>
 	public partial class FormProjet : Form
 	{
+		internal cCommune _commune;
+		internal cCalculEuroCode _EuroCodes = new cCalculEuroCode();
+		internal string _filename = "";
+		internal bool Saved;
+		private bool initValue;
+		private bool saisieAngle;
+
+		public FormProjet()
+		{
+			InitializeComponent();
+			cbCatTerrain.Items.AddRange(_EuroCodes.GetCategorieTerrain().ToArray());
+			cBatiment bat = new cBatiment();
+			for (bat.Typebatiment = 0; bat.Typebatiment < 3; bat.Typebatiment++)
+				cbTypeBatiment.Items.Add(bat.GetTypeToiture());
+			for (bat.Ouvertures = 0; bat.Ouvertures < 2; bat.Ouvertures++)
+				cbOuvertures.Items.Add(bat.GetOuvertures());
+			Saved = true;
+		}
+
+		/// <summary>
+		/// Orientations offered for the roof type: 0°, 90° and 180° for type 0, 0° for type 1,
+		/// 0° and 90° for type 2, in the index order GetOrientationVent reads.
+		/// </summary>
+		private void ChargeOrientation(int type)
+		{
+			cbOrientation.Items.Clear();
+			cbOrientation.Items.Add("0°");
+			if (type != 1)
+				cbOrientation.Items.Add("90°");
+			if (type == 0)
+				cbOrientation.Items.Add("180°");
+		}
+
+		/// <summary>
+		/// The altitude starts at the commune's Zmin, inside the range CheckValidationTab requires.
+		/// </summary>
+		internal void AffecteCommune(cCommune c)
+		{
+			_commune = c;
+			numAltitude.Value = c.Zmin;
+		}
+
 		/// <summary>
 		/// Checks are cumulative: level 1 validates the site page, level 2 adds the building page,
 		/// so a higher level runs every lower check first. Returns false after showing the first

@@ -13,8 +13,8 @@ namespace EuroCodes.Services
     public class cPDFCreator
     {
         // Infos et outils de base :
-        XFont fontTitre = new XFont("Arial", 9, XFontStyle.Bold);
-        XFont fontchamp = new XFont("Arial", 10, XFontStyle.Regular);
+        XFont fontTitre = new XFont("Arial", 9, XFontStyleEx.Bold);
+        XFont fontchamp = new XFont("Arial", 10, XFontStyleEx.Regular);
         /// <summary>
         /// Value cells are centred horizontally in the space after their label.
         /// </summary>
@@ -47,8 +47,8 @@ namespace EuroCodes.Services
             _nbPages = 1;
             XGraphics gfx = XGraphics.FromPdfPage(page);
 
-            XFont font = new XFont("Arial", 9, XFontStyle.Bold);
-            XFont fontchamp = new XFont("Arial", 10, XFontStyle.Regular);
+            XFont font = new XFont("Arial", 9, XFontStyleEx.Bold);
+            XFont fontchamp = new XFont("Arial", 10, XFontStyleEx.Regular);
 
             _pasRow = 14;
             // Two equal columns fit between the 30-pt margins. On a 595-pt wide A4 page each is
@@ -309,8 +309,8 @@ namespace EuroCodes.Services
 
             int nblignes = 0;
             int tailleligne = 12;
-            XFont fontlogo = new XFont("Arial", 14, XFontStyle.Bold);
-            XFont fontligne = new XFont("Arial", 9, XFontStyle.Regular);
+            XFont fontlogo = new XFont("Arial", 14, XFontStyleEx.Bold);
+            XFont fontligne = new XFont("Arial", 9, XFontStyleEx.Regular);
             XBrush brush = XBrushes.Black;
             gfx.DrawString(Program.config.Nom, fontlogo, brush, new XRect(((double)page.Width / 2), 10 + (tailleligne * nblignes), ((double)page.Width / 2) - _left, _pasRow), XStringFormats.TopRight);
 
@@ -446,8 +446,8 @@ namespace EuroCodes.Services
         private void DrawZones(XGraphics gfx, List<cPressZones> zones, double x, double y, double width)
         {
 
-            XFont fonttitre = new XFont("Arial", 9, XFontStyle.Bold);
-            XFont fontcel = new XFont("Arial", 9, XFontStyle.Regular);
+            XFont fonttitre = new XFont("Arial", 9, XFontStyleEx.Bold);
+            XFont fontcel = new XFont("Arial", 9, XFontStyleEx.Regular);
 
             double pasy = 15;
             double ligne = y;
@@ -502,8 +502,8 @@ namespace EuroCodes.Services
         private void DrawNeige(XGraphics gfx, cProjet proj, cCalculEuroCode _EuroCodes, double x, double y, double width)
         {
 
-            XFont fonttitre = new XFont("Arial", 9, XFontStyle.Bold);
-            XFont fontcel = new XFont("Arial", 9, XFontStyle.Regular);
+            XFont fonttitre = new XFont("Arial", 9, XFontStyleEx.Bold);
+            XFont fontcel = new XFont("Arial", 9, XFontStyleEx.Regular);
 
             double pasy = 15;
             double ligne = y;

@@ -12,7 +12,6 @@ using System.Runtime.InteropServices;
 using Newtonsoft.Json;
 using OneIDTools.Licences;
 using System.Net.Http;
-using OneIDTools.Registry;
 using System.IO;
 using System.Drawing;
 
