@@ -206,6 +206,21 @@ namespace EuroCodes
         private void txtCP_TextChanged(object sender, EventArgs e)
         {
             NotSaved();
+            cbVille.Items.Clear();
+            cbVille.Items.AddRange(Program.serv.GetCommunesFromCP(txtCP.Text).ToArray());
+        }
+
+        private void cbVille_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            NotSaved();
+            if (cbVille.SelectedIndex >= 0)
+                AffecteCommune((cCommune)cbVille.SelectedItem);
+        }
+
+        private void cbCatTerrain_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            NotSaved();
+            picCatTerrain.Image = ((cCategorieTerrain)cbCatTerrain.SelectedItem).GetImage();
         }
 
         private void txtCommentaire_TextChanged(object sender, EventArgs e)

@@ -31,7 +31,7 @@ namespace EuroCodes.Base
         {
             _conn.Close();
         }
-        public void InitializeDatabase()
+        public virtual void InitializeDatabase()
         {
         }
 

@@ -9,6 +9,11 @@ namespace EuroCodes.Base
             
         }
 
+        public override void InitializeDatabase()
+        {
+            CreateCommunes();
+        }
+
         /// <summary>
         /// Can run on every start: IF NOT EXISTS leaves an existing Communes table, its rows and
         /// its columns unchanged.

@@ -31,7 +31,7 @@ namespace EuroCodes.Services
         // --------------------------------------------------
         public void InitBase(string filename)
         {
-            _db = new cBase(appFolder + "/eurocodes.db");
+            _db = new cBaseBuilder(appFolder + "/eurocodes.db");
             _db.Open();
             _db.InitializeDatabase();
             _db.ImportCommuneFile(filename);
@@ -41,8 +41,9 @@ namespace EuroCodes.Services
         // --------------------------------------------------
         public void Open()
         {
-            _db = new cBase(appFolder + "/eurocodes.db");
+            _db = new cBaseBuilder(appFolder + "/eurocodes.db");
             _db.Open();
+            _db.InitializeDatabase();
         }
 
         // --------------------------------------------------
