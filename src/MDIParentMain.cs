@@ -19,6 +19,8 @@ namespace EuroCodes
 
             MenuStrip menu = new MenuStrip();
             ToolStripMenuItem fichier = new ToolStripMenuItem("&Fichier");
+            // Sous Mono, passer d'un projet à l'autre ne déclenche ni FormProjet.Enter ni MdiChildActivate.
+            fichier.DropDownOpening += (s, e) => SetActif(ActiveMdiChild as FormProjet);
             fichier.DropDownItems.Add("&Nouveau", null, Nouveau_Click);
             fichier.DropDownItems.Add("&Ouvrir...", null, Ouvrir_Click);
             fichier.DropDownItems.Add("&Enregistrer", null, (s, e) => _actif?.Save());
