@@ -438,9 +438,9 @@ namespace EuroCodes
 			string pathVisuels = Application.StartupPath;
 			try
 			{
-				if (!pathVisuels.EndsWith(@"\"))
-					pathVisuels += @"\";
-				pathVisuels += @"visuels\";
+				if (!pathVisuels.EndsWith("/"))
+					pathVisuels += "/";
+				pathVisuels += "visuels/";
 
 				if (cbTypeBatiment.SelectedIndex == 0)
 				{
@@ -486,9 +486,9 @@ namespace EuroCodes
 			string pathVisuels = Application.StartupPath;
 			try
 			{
-				if (!pathVisuels.EndsWith(@"\"))
-					pathVisuels += @"\";
-				pathVisuels += @"visuels\";
+				if (!pathVisuels.EndsWith("/"))
+					pathVisuels += "/";
+				pathVisuels += "visuels/";
 
 				if (cbTypeBatiment.SelectedIndex == 0)
 				{

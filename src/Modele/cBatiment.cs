@@ -274,13 +274,13 @@ namespace EuroCodes.Modele
 
         public string GetIllustrationFile()
         {
-            // exemple : <appFolder>\visuels\1ve0.png
+            // exemple : <appFolder>/visuels/1ve0.png
             string file = Program.serv.appFolder;
-            if (!file.EndsWith("\\"))
+            if (!file.EndsWith("/"))
             {
-                file = file + "\\";
+                file = file + "/";
             }
-            file = file + "visuels\\";
+            file = file + "visuels/";
 
             if (Typebatiment == 0)
             {
@@ -331,13 +331,13 @@ namespace EuroCodes.Modele
 
 		public string GetResultatFile()
 		{
-			// exemple : <appFolder>\visuels\1ve0_res.png
+			// exemple : <appFolder>/visuels/1ve0_res.png
 			string file = Program.serv.appFolder;
-			if (!file.EndsWith("\\"))
+			if (!file.EndsWith("/"))
 			{
-				file = file + "\\";
+				file = file + "/";
 			}
-			file = file + "visuels\\";
+			file = file + "visuels/";
 
 			if (Typebatiment == 0)
 			{
@@ -388,13 +388,13 @@ namespace EuroCodes.Modele
 
 		public string GetResultatNeigeFile()
 		{
-			// exemple : <appFolder>\visuels\1ve0_resneige.png
+			// exemple : <appFolder>/visuels/1ve0_resneige.png
 			string file = Program.serv.appFolder;
-			if (!file.EndsWith("\\"))
+			if (!file.EndsWith("/"))
 			{
-				file = file + "\\";
+				file = file + "/";
 			}
-			file = file + "visuels\\";
+			file = file + "visuels/";
 
 			if (Typebatiment == 0)
 			{

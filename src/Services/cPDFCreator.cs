@@ -12,6 +12,12 @@ namespace EuroCodes.Services
     /// </summary>
     public class cPDFCreator
     {
+        // PDFsharp finds no system font outside Windows: the package's own fonts are used.
+        static cPDFCreator()
+        {
+            PdfSharp.Fonts.GlobalFontSettings.FontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
+        }
+
         // Infos et outils de base :
         XFont fontTitre = new XFont("Arial", 9, XFontStyleEx.Bold);
         XFont fontchamp = new XFont("Arial", 10, XFontStyleEx.Regular);

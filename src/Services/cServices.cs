@@ -145,21 +145,33 @@ namespace EuroCodes.Services
             cPDFCreator creator = new cPDFCreator();
             creator.CreateProject(proj, euro, file);
 
-            System.Diagnostics.Process.Start(file);
+            OuvreDocument(file);
         }
 
         public void Glossaire()
         {
-            System.Diagnostics.Process.Start(appFolder + "/GlossaireROOFCODES.pdf");
+            OuvreDocument(appFolder + "/GlossaireROOFCODES.pdf");
+        }
+
+        /// <summary>
+        /// Opens a document in the desktop's viewer: the shell on Windows, xdg-open elsewhere
+        /// (Process.Start on a document fails under Mono).
+        /// </summary>
+        public void OuvreDocument(string file)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                System.Diagnostics.Process.Start(file);
+            else
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + file + "\"") { UseShellExecute = false });
         }
 
         public void PrintProject(cProjet proj, cCalculEuroCode euro)
         {
-            // Nom du fichier PDF : <Documents>\<AppName>_yyyy-MM-dd HH-mm-ss.pdf
+            // Nom du fichier PDF : <Documents>/<AppName>_yyyy-MM-dd HH-mm-ss.pdf
             string file = WinFolders.GetPath(KnownFolder.Documents);
-            if (!file.EndsWith("\\"))
+            if (!file.EndsWith("/"))
             {
-                file = file + "\\";
+                file = file + "/";
             }
             file = file + Program.AppName + "_" + proj.DateCreation.ToString("yyyy-MM-dd HH-mm-ss") + ".pdf";
             CreatePDF(proj, euro, file);
@@ -168,11 +180,11 @@ namespace EuroCodes.Services
         public string GetLogo()
         {
             string file = appFolder;
-            if (!file.EndsWith("\\"))
+            if (!file.EndsWith("/"))
             {
-                file = file + "\\";
+                file = file + "/";
             }
-            file = file + "visuels\\";
+            file = file + "visuels/";
             if (Program.config.LogoFilename == "")
             {
                 return file + "logo.png";   // par defaut
