@@ -429,13 +429,13 @@ namespace EuroCodes
 		}
 
 		/// <summary>
-		/// Images are read from "visuels" under the startup folder, named by type, orientation and,
+		/// Images are read from "visuels" under the program folder (Program.serv.appFolder), named by type, orientation and,
 		/// for type 2, the sign of numA. A missing file throws; the message is shown and the
 		/// previous image stays.
 		/// </summary>
 		private void ChargeIllustrationBatiment()
 		{
-			string pathVisuels = Application.StartupPath;
+			string pathVisuels = Program.serv.appFolder;
 			try
 			{
 				if (!pathVisuels.EndsWith("/"))
@@ -483,7 +483,7 @@ namespace EuroCodes
 
 		private void ChargeIllustrationResultat()
 		{
-			string pathVisuels = Application.StartupPath;
+			string pathVisuels = Program.serv.appFolder;
 			try
 			{
 				if (!pathVisuels.EndsWith("/"))
