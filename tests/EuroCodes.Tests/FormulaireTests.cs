@@ -19,6 +19,28 @@ namespace EuroCodes.Tests
         }
 
         [Fact]
+        public void LeTypeDeToitureDonneSesOrientationsEtLAngleSeSaisitEnDegresOuEnPourcentage()
+        {
+            Program.serv.appFolder = System.AppDomain.CurrentDomain.BaseDirectory;
+            using (FormProjet f = new FormProjet())
+            {
+                foreach (var (type, orientations) in new[] { (0, 3), (1, 1), (2, 2) })
+                {
+                    f.cbTypeBatiment.SelectedIndex = type;
+                    Assert.Equal(orientations, f.cbOrientation.Items.Count);
+                }
+                f.cbOrientation.SelectedIndex = 1;
+                Assert.NotNull(f.picIllustation.Image);
+
+                f.numA.Value = 45;
+                Assert.Equal(100, f.numPercent.Value, 6);
+                f.numPercent2.Value = -100;
+                Assert.Equal(-45, f.numA2.Value, 6);
+                f.Saved = true;
+            }
+        }
+
+        [Fact]
         public void UnCdirChangeSurLaPageVentRecalculeToutesLesOrientations()
         {
             string fichier = Enregistre(Projets.Nouveau(0, 15));
@@ -58,6 +80,32 @@ namespace EuroCodes.Tests
             }
             Assert.Equal(File.ReadAllText(fichier), File.ReadAllText(copie));
             Program.serv.Close();
+        }
+
+        [Fact]
+        public void EnModeDemoLOuvertureImposeLaCommuneExemple()
+        {
+            cProjet p = Projets.Nouveau(0, 15);
+            p.Adresse = "3 place du Marché";
+            p.Commune.Nom = p.Ville = "Ailleurs";
+            string fichier = Enregistre(p);
+            Program.demo = true;
+            try
+            {
+                using (FormProjet f = new FormProjet())
+                {
+                    Assert.True(f.Ouvre(fichier));
+
+                    Assert.Equal("Saint-Lys", f._commune.Nom);
+                    Assert.NotEqual(p.Adresse, f.txtAdresse.Text);
+                    Assert.False(f.txtCP.Enabled);
+                }
+            }
+            finally
+            {
+                Program.demo = false;
+                Program.serv.Close();
+            }
         }
     }
 }
