@@ -429,9 +429,9 @@ namespace EuroCodes
 		}
 
 		/// <summary>
-		/// Images are read from "visuels" under the program folder (Program.serv.appFolder), named by type, orientation and,
-		/// for type 2, the sign of numA. A missing file throws; the message is shown and the
-		/// previous image stays.
+		/// Images are read from "visuels" under the program folder (Program.serv.appFolder), named
+		/// by type, orientation and, for type 2, the sign of numA. A missing file throws; the
+		/// message is shown and the previous image stays.
 		/// </summary>
 		private void ChargeIllustrationBatiment()
 		{
