@@ -36,8 +36,12 @@ namespace EuroCodes
                     return;
                 licence = f.Licence;
             }
-            serv.SetLicence(licence);
-            serv.SaveConfig();
+            else
+            {
+                // La licence relue (jeton éventuellement renouvelé) est gardée ; le dialogue garde la sienne.
+                serv.SetLicence(licence);
+                serv.SaveConfig();
+            }
             demo = licence.Demo;
 
             serv.Open();

@@ -11,7 +11,7 @@ namespace EuroCodes.Tests
         internal static cProjet Nouveau(int type, double angle, int altitude = 163, string neige = "C2", string vent = "2")
         {
             Program.serv.appFolder = AppDomain.CurrentDomain.BaseDirectory;
-            Program.config = new Modele.cConfig();
+            Program.config = new cConfig();
             cCategorieTerrain categorie = new cCalculEuroCode().GetCategorieTerrain()[2];
             return new cProjet
             {
