@@ -74,8 +74,9 @@ namespace EuroCodes
             if (this._filename != "")
             {
                 this.Text = this._filename;
-                this.Saved = true;
-                return Program.serv.SaveProject(this.AffecteProjet(), this._filename);
+                // A failed write leaves the form unsaved, so closing it still offers to save.
+                this.Saved = Program.serv.SaveProject(this.AffecteProjet(), this._filename);
+                return this.Saved;
             }
             return false;
         }

@@ -77,6 +77,11 @@ namespace EuroCodes.Tests
                 Assert.Equal(new[] { "ligne 1", "ligne 2" }, f.txtCommentaire.Lines);
 
                 Assert.True(f.Save());
+
+                // Un enregistrement qui échoue est signalé et laisse le projet à enregistrer.
+                f._filename = Path.Combine(fichier, "sous-un-fichier.prj");
+                Assert.Single(Projets.Messages(() => Assert.False(f.Save())));
+                Assert.False(f.Saved);
             }
             Assert.Equal(File.ReadAllText(fichier), File.ReadAllText(copie));
             Program.serv.Close();

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
 using EuroCodes.Modele;
 
 namespace EuroCodes.Tests
@@ -37,6 +40,29 @@ namespace EuroCodes.Tests
             if (!e.AffecteProjet(p) || !e.Calcule())
                 throw new Exception(e.ErreurMessage);
             return e;
+        }
+
+        /// <summary>
+        /// Lance l'action en fermant chaque boîte de message qu'elle ouvre, comme l'utilisateur
+        /// cliquerait OK ; rend leurs textes (sous Mono, la boîte est un formulaire ouvert).
+        /// </summary>
+        internal static List<string> Messages(Action action)
+        {
+            List<string> textes = new List<string>();
+            using (Timer minuterie = new Timer { Interval = 50 })
+            {
+                minuterie.Tick += (s, e) =>
+                {
+                    foreach (Form boite in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                    {
+                        textes.Add((string)boite.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(boite));
+                        boite.Close();
+                    }
+                };
+                minuterie.Start();
+                action();
+            }
+            return textes;
         }
     }
 }
