@@ -24,7 +24,7 @@ namespace EuroCodes.Modele
         }
         public double kl()
         {
-            return 1.0 - 0.0002 * Math.Pow(Math.Log10(zmin) + 3, 6);
+            return 1.0 - 0.0002 * Math.Pow(Math.Log10(z0) + 3, 6);
         }
 
         public override string ToString()

@@ -97,6 +97,8 @@ namespace EuroCodes.Tests
             cCalculVent v = Projets.Calcule(Projets.Nouveau(0, 10)).Vent[0];
             Assert.Equal(-1.3, v.Cpe.Zones[0].Cpe10_suc, 6);
             Assert.Equal(0.1, v.Cpe.Zones[0].Cpe10_pres, 6);
+            // Le facteur de terrain de la catégorie est celui du calcul : il dépend de z0.
+            Assert.Equal(v.kl, v.CatTerrain.kl() * v.C0, 6);
 
             // Cpi : bâtiment fermé, puis ouvert selon Z/d.
             Assert.Equal((-0.3, 0.2), (v.CpiPression(), v.CpiSuccion()));
