@@ -269,7 +269,7 @@ namespace EuroCodes
             r += "Sad1 = " + Sad1.ToString("0.00") + Environment.NewLine;
             if (Batiment.Typebatiment == 2)
             {
-                r += "µ2 = " + mu12.ToString("0.00") + Environment.NewLine;
+                r += "µ2 = " + mu21.ToString("0.00") + Environment.NewLine;
                 r += "S2 = " + S2.ToString("0.00") + Environment.NewLine;
                 r += "Sad2 = " + Sad2.ToString("0.00") + Environment.NewLine;
             }

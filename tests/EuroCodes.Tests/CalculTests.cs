@@ -61,6 +61,8 @@ namespace EuroCodes.Tests
             n.AffecteProjet(Projets.Nouveau(2, 15));
             n.Calcul();
             Assert.Equal(0, n.Smaj);
+            // Le µ2 affiché est celui de S2.
+            Assert.Contains("µ2 = " + n.mu21.ToString("0.00") + System.Environment.NewLine + "S2 = ", n.Resultats());
 
             n.AffecteProjet(Projets.Nouveau(2, -15, neige: "Z9"));
             n.Calcul();
