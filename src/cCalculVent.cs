@@ -704,8 +704,9 @@ namespace EuroCodes
 
 		/// <summary>
 		/// Each list must be in ascending Angle order, and every entry must hold the same zones in
-		/// the same order, because zones are paired by index. An angle at or past the last entry
-		/// returns that table entry itself, without extrapolation. An empty list returns null.
+		/// the same order, because zones are paired by index. An angle at or past the last entry, or
+		/// below the first, returns that table entry itself, without extrapolation. An empty list
+		/// returns null.
 		/// </summary>
 		private cCpes getCpeInterpolation(ref List<cCpes> col, double angle)
 		{
@@ -719,6 +720,7 @@ namespace EuroCodes
 				// entry's values.
 				if (c.Angle > angle)
 				{
+					if (c1 == c) return c;
 					cCpes val = new cCpes(angle);
 					// Only the tent table carries ZonesCpCf, so it is interpolated only when both
 					// bounding entries have it.

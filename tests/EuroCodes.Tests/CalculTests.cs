@@ -99,6 +99,8 @@ namespace EuroCodes.Tests
             cCalculVent v = Projets.Calcule(Projets.Nouveau(0, 10)).Vent[0];
             Assert.Equal(-1.3, v.Cpe.Zones[0].Cpe10_suc, 6);
             Assert.Equal(0.1, v.Cpe.Zones[0].Cpe10_pres, 6);
+            // Sous le premier angle de la table, c'est la première ligne (5°) qui vaut.
+            Assert.Equal(-1.7, Projets.Calcule(Projets.Nouveau(0, 2)).Vent[0].Cpe.Zones[0].Cpe10_suc, 6);
             // Le facteur de terrain de la catégorie est celui du calcul : il dépend de z0.
             Assert.Equal(v.kl, v.CatTerrain.kl() * v.C0, 6);
 
