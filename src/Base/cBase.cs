@@ -38,41 +38,47 @@ namespace EuroCodes.Base
         public void ImportCommuneFile(string file)
         {
             //Code; Nom; CodePostal; Départements; Canton; L93_X; L93_Y; Zmin; Zmax; Seisme; Neige; Vent
-            // Lecture csv
-            StreamReader sr = new StreamReader(file, System.Text.Encoding.Default);
-            long n = 0;
-
-            // suppression toutes les communes
-            string sql = "delete from Communes";
-            new SqliteCommand(sql, _conn).ExecuteReader();
-
-            // Réécriture de toutes les communes
-            while (!sr.EndOfStream)
+            // Lecture csv, dans une transaction : une erreur en cours de fichier laisse la table
+            // telle qu'elle était
+            using (StreamReader sr = new StreamReader(file, System.Text.Encoding.Default))
+            using (SqliteTransaction tr = _conn.BeginTransaction())
             {
-                string s = sr.ReadLine();
-                if (n > 0)
+                long n = 0;
+
+                // suppression toutes les communes
+                string sql = "delete from Communes";
+                using (SqliteCommand cmd = new SqliteCommand(sql, _conn, tr))
+                    cmd.ExecuteNonQuery();
+
+                // Réécriture de toutes les communes
+                while (!sr.EndOfStream)
                 {
-                    string[] ss = s.Split(';');
-                    if (ss.Length != 13)
-                        throw new Exception("Erreur ligne " + s.ToString() + " Nombre de colonnes incorect : " + ss.Length.ToString()  + " au lieu de 13 attendues !");
-                    else
+                    string s = sr.ReadLine();
+                    if (n > 0)
                     {
-                        // Cas de vatimesnil - 2 codes postaux
-                        // 27697;Vatimesnil;27320-27930;27;Conches-en-Ouche;4 486 252,37;3 327 103,07;213;211;1 a;A;11
-                        //codePostal123-codePostal9
-                        string[] _cps = ss[3].Split('-');
-                        for (int c = 0; c < _cps.Length; c++)
+                        string[] ss = s.Split(';');
+                        if (ss.Length != 13)
+                            throw new Exception("Erreur ligne " + s.ToString() + " Nombre de colonnes incorect : " + ss.Length.ToString()  + " au lieu de 13 attendues !");
+                        else
                         {
-                            string CP = "0" + _cps[c];
-                            CP = CP.Substring(CP.Length-5,5);
-                            sql = CreateSQLCommune(ss, c, CP);
-                            new SqliteCommand(sql, _conn).ExecuteReader();
+                            // Cas de vatimesnil - 2 codes postaux
+                            // 27697;Vatimesnil;27320-27930;27;Conches-en-Ouche;4 486 252,37;3 327 103,07;213;211;1 a;A;11
+                            //codePostal123-codePostal9
+                            string[] _cps = ss[3].Split('-');
+                            for (int c = 0; c < _cps.Length; c++)
+                            {
+                                string CP = "0" + _cps[c];
+                                CP = CP.Substring(CP.Length-5,5);
+                                sql = CreateSQLCommune(ss, c, CP);
+                                using (SqliteCommand cmd = new SqliteCommand(sql, _conn, tr))
+                                    cmd.ExecuteNonQuery();
+                            }
                         }
                     }
+                    n++;
                 }
-                n++;
+                tr.Commit();
             }
-            sr.Close();
         }
 
         /// <summary>

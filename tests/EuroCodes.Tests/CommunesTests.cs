@@ -40,8 +40,16 @@ namespace EuroCodes.Tests
             Assert.Equal("2", lys.Vent);
             Program.serv.Close();
 
-            Exception ex = Assert.Throws<Exception>(() => ImporteCommunes("31499;Saint-Lys;31499;31470;31;Léguevin\n"));
+            // Une ligne fautive en cours de fichier arrête l'import et laisse la table telle qu'elle était.
+            string fichier = Path.Combine(Program.serv.appFolder, "communes.csv");
+            File.WriteAllText(fichier, Entete + "74056;Chamonix-Mont-Blanc;74056;74400;74;Le Mont-Blanc;1000500;6545200;995;4807;4;E;2\n"
+                + "31499;Saint-Lys;31499;31470;31;Léguevin\n");
+            Exception ex = Assert.Throws<Exception>(() => Program.serv.InitBase(fichier));
             Assert.Contains("Nombre de colonnes", ex.Message);
+            Program.serv.Open();
+            Assert.Equal(2, Program.serv.GetCommunesFromCP("38").Count);
+            Assert.Empty(Program.serv.GetCommunesFromCP("74400"));
+            Program.serv.Close();
         }
 
         [Fact]
