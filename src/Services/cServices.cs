@@ -33,9 +33,15 @@ namespace EuroCodes.Services
         {
             _db = new cBaseBuilder(appFolder + "/eurocodes.db");
             _db.Open();
-            _db.InitializeDatabase();
-            _db.ImportCommuneFile(filename);
-            _db.Close();
+            try
+            {
+                _db.InitializeDatabase();
+                _db.ImportCommuneFile(filename);
+            }
+            finally
+            {
+                _db.Close();
+            }
         }
 
         // --------------------------------------------------
