@@ -215,6 +215,12 @@ namespace EuroCodes
                 Sacc2 = 0;
                 Smaj = 0;
             }
+            // From 2000 m up getDeltaSj has no value and returns its error flag -1.
+            else if (ZoneNeige.DeltaSj < 0)
+            {
+                ErreurMessage = "Altitude hors limites (supérieure ou égale à 2000m)";
+                return false;
+            }
             else
             {
                 
@@ -240,7 +246,7 @@ namespace EuroCodes
                 }
             }
 
-            // There is no failure path; the result is always true.
+            // Every other case succeeds: only an altitude of 2000 m or more fails, above.
             return true;
         }
 

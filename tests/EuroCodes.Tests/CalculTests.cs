@@ -44,6 +44,11 @@ namespace EuroCodes.Tests
                 n.AffecteProjet(Projets.Nouveau(0, 15, altitude, region));
                 Assert.Equal(majoration, n.ZoneNeige.DeltaSj, 6);
             }
+            // À 2000 m et plus, la majoration n'est pas définie : le calcul s'arrête sur une erreur.
+            cCalculEuroCode haut = new cCalculEuroCode();
+            Assert.True(haut.AffecteProjet(Projets.Nouveau(0, 15, 2000, "E")));
+            Assert.False(haut.Calcule());
+            Assert.StartsWith("Calcul Neige : Altitude hors limites", haut.ErreurMessage);
 
             // µ selon l'angle : 0,8 jusqu'à 30°, décroissant jusqu'à 60°, nul au-delà.
             foreach (var (angle, mu) in new[] { (15.0, 0.8), (45.0, 0.4), (60.0, 0.0) })
