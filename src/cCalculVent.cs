@@ -93,11 +93,11 @@ namespace EuroCodes
 			Csaison = proj.VentCoefSaison;
 
 			// A z0 that differs from the category's own value gets an interpolated zmin. That
-			// value is written back into the project's category object, not into a copy.
+			// value goes into a copy of the category, so the project's own keeps its zmin.
 			if (z0 != CatTerrain.z0)
 			{
 				zmin = calcZmin(z0);
-				CatTerrain.zmin = zmin;
+				CatTerrain = new cCategorieTerrain(CatTerrain.id, CatTerrain.Nom, CatTerrain.Description, CatTerrain.z0, zmin);
 			}
 			else
 			{

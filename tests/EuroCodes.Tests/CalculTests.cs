@@ -99,6 +99,9 @@ namespace EuroCodes.Tests
             cProjet rugosite = Projets.Nouveau(0, 15);
             rugosite.VentCoefRugosite = 0.1;
             Assert.Equal(3, Projets.Calcule(rugosite).Vent[0].zmin, 6);
+            // Revenu au z0 de la catégorie, le calcul suivant reprend son zmin (5 m).
+            rugosite.VentCoefRugosite = rugosite.CategorieTerrain.z0;
+            Assert.Equal(5, Projets.Calcule(rugosite).Vent[0].zmin, 6);
 
             // Cpe interpolé entre les angles de la table : F à 10°, vent à 0°.
             cCalculVent v = Projets.Calcule(Projets.Nouveau(0, 10)).Vent[0];
