@@ -135,6 +135,9 @@ namespace EuroCodes
             try
             {            
 				Calculs();
+                // A failed calculation has shown its error; nothing is printed from stale results.
+                if (_EuroCodes.ErreurMessage != "")
+                    return;
                 Program.serv.PrintProject(this.AffecteProjet(), _EuroCodes);
             }
             catch (Exception exception)

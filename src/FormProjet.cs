@@ -924,7 +924,11 @@ namespace EuroCodes
 				vent.z0 = (double)numVentZo.Value;
 			}
 
-			_EuroCodes.Calcule(); // on refait les calculs
+			if (! _EuroCodes.Calcule()) // on refait les calculs
+			{
+				MessageBox.Show(_EuroCodes.ErreurMessage);
+				return;
+			}
 			chargeResultats(); // on recharge tous les résultats à l'aide de _EuroCodes.Vent[]
 		}
 
@@ -933,7 +937,11 @@ namespace EuroCodes
 			_EuroCodes.Neige.Ct = (double)numNeigeCt.Value;
 			_EuroCodes.Neige.Ce = (double)numNeigeCe.Value;
 
-			_EuroCodes.Calcule(); // on refait les calculs
+			if (! _EuroCodes.Calcule()) // on refait les calculs
+			{
+				MessageBox.Show(_EuroCodes.ErreurMessage);
+				return;
+			}
 			chargeResultats(); // on recharge tous les résultats à l'aide de _EuroCodes.Neige
 		}
 

@@ -62,6 +62,39 @@ namespace EuroCodes.Tests
         }
 
         [Fact]
+        public void UnCalculQuiEchoueEstSignaleSansRechargerNiImprimerLesAnciensResultats()
+        {
+            // Chamonix : le calcul passe à 1500 m ; à 2100 m la neige n'est plus définie.
+            cProjet p = Projets.Nouveau(0, 15, 1500, "E");
+            p.Commune.Zmin = 995;
+            p.Commune.Zmax = 4807;
+            string fichier = Enregistre(p);
+            string rapport = Path.Combine(OneIDTools.Folders.WinFolders.GetPath(OneIDTools.Folders.KnownFolder.Documents), "EuroCodes_2026-01-02 00-00-00.pdf");
+            File.Delete(rapport);
+            using (FormProjet f = new FormProjet())
+            {
+                Assert.True(f.Ouvre(fichier));
+                f.Show();
+                f.tabControl1.SelectedIndex = 4;
+                f.tabControl1.SelectedIndex = 0;
+                f.numAltitude.Value = 2100;
+
+                var messages = Projets.Messages(() =>
+                {
+                    f.tabControl1.SelectedIndex = 4;
+                    f.numNeigeCe.Value = 1.2m;
+                    f.Print();
+                });
+
+                Assert.Equal(3, messages.Count);
+                Assert.All(messages, m => Assert.StartsWith("Calcul Neige : Altitude hors limites", m));
+                Assert.False(File.Exists(rapport));
+                f.Saved = true;
+            }
+            Program.serv.Close();
+        }
+
+        [Fact]
         public void UnProjetOuvertPuisEnregistreRedonneLeMemeFichier()
         {
             cProjet p = Projets.Nouveau(2, -20);
