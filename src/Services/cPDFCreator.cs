@@ -575,7 +575,7 @@ namespace EuroCodes.Services
         {
             XImage img = XImage.FromFile(Program.serv.GetLogo());
             double width = img.PixelWidth * 72 / img.HorizontalResolution;
-            double height = img.PixelHeight * 72 / img.HorizontalResolution;
+            double height = img.PixelHeight * 72 / img.VerticalResolution;
 
             if (height > 70)
             {
@@ -584,6 +584,7 @@ namespace EuroCodes.Services
             }
 
             gfx.DrawImage(img, 10, 10, width, height);
+            img.Dispose();
         }
 
         /// <summary>
@@ -597,7 +598,7 @@ namespace EuroCodes.Services
             // Pixel size is converted to points at 72 per inch using the image resolution, e.g.
             // 600 px at 96 dpi gives 450 pt.
             double souhaitwidth = img.PixelWidth * 72 / img.HorizontalResolution;
-            double souhaitheight = img.PixelHeight * 72 / img.HorizontalResolution;
+            double souhaitheight = img.PixelHeight * 72 / img.VerticalResolution;
 
             // The image is shrunk to fit the box while keeping its aspect ratio, height first and
             // then width. It is never enlarged and is anchored at the box's top-left corner.
@@ -613,6 +614,7 @@ namespace EuroCodes.Services
                 souhaitwidth = width;
             }
             gfx.DrawImage(img, x, y, souhaitwidth, souhaitheight);
+            img.Dispose();
         }
     }
 
