@@ -222,20 +222,22 @@ namespace EuroCodes.Services
         public Image GetImage(string file, double width, double height)
         {
             // Calcul des dimensions de l'image en fonction de la densité de pixels de l'image
-            Image im = Image.FromFile(file);
-            double imw = im.Width * 72 / im.HorizontalResolution;
-            double imh = im.Height * 72 / im.HorizontalResolution;
-            if (imh > height)
+            using (Image im = Image.FromFile(file))
             {
-                imw = (imw * height) / imh;
-                imh = height;
+                double imw = im.Width * 72 / im.HorizontalResolution;
+                double imh = im.Height * 72 / im.VerticalResolution;
+                if (imh > height)
+                {
+                    imw = (imw * height) / imh;
+                    imh = height;
+                }
+                if (imw > width)
+                {
+                    imh = (imh * width) / imw;
+                    imw = width;
+                }
+                return new Bitmap(im, (int)imw, (int)imh);
             }
-            if (imw > width)
-            {
-                imh = (imh * width) / imw;
-                imw = width;
-            }
-            return new Bitmap(im, (int)imw, (int)imh);
         }
 
         public async Task<cLicence> GetLicence()
