@@ -92,6 +92,7 @@ namespace EuroCodes.Services
                 }
                 catch (Exception ex)
                 {
+                    writer.Close();
                     MessageBox.Show("Erreur : " + ex.Message);
                     return false;
                 }
