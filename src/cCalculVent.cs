@@ -850,7 +850,7 @@ namespace EuroCodes
 		/// </summary>
 		public void CalculELU()
 		{
-			ELU = new cPressZones("ELS", 0, 0, ELS.Pression * 1.5, ELS.Succion * 1.5);
+			ELU = new cPressZones("ELU", 0, 0, ELS.Pression * 1.5, ELS.Succion * 1.5);
 		}
 
 		public string Resultats()
