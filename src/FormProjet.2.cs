@@ -82,12 +82,17 @@ namespace EuroCodes
         }
 
         /// <summary>
-        /// Clearing the name forces Save to show the file dialog.
+        /// Clearing the name forces Save to show the file dialog; a cancelled dialog gives the
+        /// project its former name back.
         /// </summary>
         public bool SaveAs()
         {
+            string ancien = this._filename;
             this._filename = "";
-            return this.Save();
+            bool ok = this.Save();
+            if (this._filename == "")
+                this._filename = ancien;
+            return ok;
         }
 
         /// <summary>
