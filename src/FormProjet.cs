@@ -436,6 +436,7 @@ namespace EuroCodes
 		private void ChargeIllustrationBatiment()
 		{
 			string pathVisuels = Program.serv.appFolder;
+			Image ancienne = picIllustation.Image;
 			try
 			{
 				if (!pathVisuels.EndsWith("/"))
@@ -474,6 +475,9 @@ namespace EuroCodes
 							picIllustation.Image = Image.FromFile(pathVisuels + "2ve90neg.png");
 					}
 				}
+				// The image replaced, if any, is released with its file.
+				if (ancienne != null && ancienne != picIllustation.Image)
+					ancienne.Dispose();
 			}
 			catch (System.Exception e)
 			{
